@@ -56,6 +56,7 @@ namespace System.Windows.Controls.Extend
             convertItemsSourceForPivotGrid(source);
 
             AutoGenerateColumns = false;
+            Columns.Clear();
             int j = 0;
             foreach (var item in columnHeaderValues)
             {//列标题内容应该是唯一的
