@@ -92,19 +92,19 @@ namespace System.Windows.Controls.Extend
             {//查找模型下属性
                 if (item == null)
                     continue;
-                PropertyInfo[] pStructs = item.GetType().GetProperties();
-                for (int p = 0; p < pStructs.Length; p++)
+                PropertyInfo[] properties = item.GetType().GetProperties();
+                for (int p = 0; p < properties.Length; p++)
                 {
-                    var pStruct = pStructs[p];
-                    if (pStruct != null)//模型属性存在
+                    var property = properties[p];
+                    if (property != null)//模型属性存在
                     {//数据结构由属性名定义
-                        if (pStruct.Name == HeaderProperty)
-                            columnHeaderValues.Add(pStruct.GetValue(item, null));
+                        if (property.Name == HeaderProperty)
+                            columnHeaderValues.Add(property.GetValue(item, null));
                         else
                         {
-                            if (!rowdata.ContainsKey(pStruct.Name))
-                                rowdata.Add(pStruct.Name, new List<object>());
-                            rowdata[pStruct.Name].Add(pStruct.GetValue(item, null));
+                            if (!rowdata.ContainsKey(property.Name))
+                                rowdata.Add(property.Name, new List<object>());
+                            rowdata[property.Name].Add(property.GetValue(item, null));
                         }
                     }
                 }
