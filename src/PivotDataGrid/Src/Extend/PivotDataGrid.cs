@@ -126,13 +126,13 @@ namespace System.Windows.Controls.Extend
     /// </summary>
     public class PivotDataGridItem
     {
-        private ObservableCollection<object> _items = new ObservableCollection<object>();
+        private ObservableCollection<object> _cells = new ObservableCollection<object>();
         /// <summary>
         /// 单元格内容：单元格个数由列数定义可能为空
         /// </summary>
         public ObservableCollection<object> Cells
         {
-            get { return _items; }
+            get { return _cells; }
         }
         /// <summary>
         /// 行标头
